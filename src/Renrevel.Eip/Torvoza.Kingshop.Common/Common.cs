@@ -1,0 +1,114 @@
+using System;
+using System.Windows.Forms;
+using System.Xml;
+using Microsoft.Win32;
+
+namespace Torvoza.KingShop.BLL
+{
+    public static class Common
+    {
+        public static Form MainForm;
+
+        public static void SaveAppSetting(string key, string value)
+        {
+            XmlDocument doc = new XmlDocument();
+            string xmlpath = "/configuration/appSettings/add[@key='?']";
+            doc.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+            XmlNode node = doc.SelectSingleNode(xmlpath.Replace("?", key));
+            if (node != null)
+            {
+                node.Attributes["value"].InnerText = value;
+                doc.Save(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+            }
+        }
+
+        public static string ReadAppSetting(string key)
+        {
+            XmlDocument doc = new XmlDocument();
+            string xmlpath = "/configuration/appSettings/add[@key='?']";
+            doc.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+            XmlNode node = doc.SelectSingleNode(xmlpath.Replace("?", key));
+            if (node == null)
+                return "";
+            else
+                return (node.Attributes["value"].Value == null ? "" : node.Attributes["value"].Value.ToString());
+        }
+        public static bool IsExistKey(string keyName)
+        {
+            bool _exit = false;
+            RegistryKey registry = Registry.LocalMachine;
+            RegistryKey currentUser = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
+            string[] subkeyNames;
+            subkeyNames = currentUser.GetValueNames();
+            foreach (string keyName1 in subkeyNames)
+            {
+                if (keyName1.ToUpper() == keyName.ToUpper())
+                {
+                    _exit = true;
+                    return _exit;
+                }
+            }
+            return _exit;
+        }
+
+        /// <summary> 
+        /// 读取键值 
+        /// </summary> 
+        public static string ReadKey(string keyName)
+        {
+            RegistryKey registry = Registry.LocalMachine;
+            RegistryKey k = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
+            try
+            {
+                string temp = (string)k.GetValue(keyName, "0");
+                registry.Close(); //不管是 ReadOnly 还是 ReadWrite 皆可使用 
+                return temp.ToString();
+            }
+            catch
+            {
+                return "0";
+            }
+        }
+
+        /// <summary> 
+        /// 写入指定的键值 
+        /// </summary> 
+        public static bool WriteKey(string keyName, string keyValue)
+        {
+            RegistryKey registry = Registry.LocalMachine;
+            RegistryKey k = registry.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
+            try
+            {
+                k.SetValue(keyName, keyValue);
+                registry.Close();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary> 
+        /// 删除注册表的键值 
+        /// </summary> 
+        public static void DeleteKey(string keyName)
+        {
+            RegistryKey registry = Registry.LocalMachine;
+            RegistryKey currentUser = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
+            string[] subkeyNames;
+            try
+            {
+                subkeyNames = currentUser.GetValueNames();
+                foreach (string _keyName in subkeyNames)
+                {
+                    if (_keyName.ToUpper() == keyName.ToUpper())
+                        currentUser.DeleteValue(_keyName, false);
+                }
+            }
+            catch
+            {
+            }
+        }
+    }
+}
