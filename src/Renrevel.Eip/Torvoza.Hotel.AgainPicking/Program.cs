@@ -13,7 +13,7 @@ namespace Torvoza.Kingshop.AgainPicking
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new frmBasketManage());
+            Application.Run(new frmPreSaleMergePicking());
         }
     }
 }

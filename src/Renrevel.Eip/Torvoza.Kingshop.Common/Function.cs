@@ -166,7 +166,7 @@ namespace Torvoza.KingShop.BLL
                 if (k == 11) k = 5;
                 string str = preFix + middle;
                 NoList.Add(str + k + EMSNo.Substring(str.Length + 1, EMSNo.Length - (str.Length + 1)));
-                middle = (long.Parse(middle) + 1).ToString();
+                middle = (long.Parse(middle) + 1).ToString().PadLeft(8, '0');
             }
             return NoList;
         }

@@ -7,9 +7,7 @@ using System.Windows.Forms;
 using System.Linq;
 using System.Threading;
 using DevExpress.Utils;
-using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -207,8 +205,8 @@ namespace Torvoza.Kingshop.AgainPicking
             txtQuantity.Text = "1";
             txtQuantity.Properties.ReadOnly = true;
 
-            chkPickCompletedPrintEBill.Checked = ConvertService.ConvertToBool(KS2_Commons.GetOptionsData("PreSaleMergePicking_PickCompletedPrintEBill"));
-            chkAutoDeliveryAfterPrint.Checked = ConvertService.ConvertToBool(KS2_Commons.GetOptionsData("PreSaleMergePicking_AutoDeliveryAfterPrint"));
+            chkPickCompletedPrintEBill.Checked = ConvertService.ConvertToBool(Torvoza.KingShop.BLL.Common.ReadAppSetting("PreSaleMergePicking_PickCompletedPrintEBill"));
+            chkAutoDeliveryAfterPrint.Checked = ConvertService.ConvertToBool(Torvoza.KingShop.BLL.Common.ReadAppSetting("PreSaleMergePicking_AutoDeliveryAfterPrint"));
         }
 
         private void checkEdit_CheckedChanged(object sender, EventArgs e)
@@ -217,12 +215,12 @@ namespace Torvoza.Kingshop.AgainPicking
             if (checkEdit.Name == "chkPickCompletedPrintEBill")
             {
                 //保存设置
-                KS2_Commons.SavaOptions("PreSaleMergePicking_PickCompletedPrintEBill", checkEdit.Checked.ToString());
+                Torvoza.KingShop.BLL.Common.SaveAppSetting("PreSaleMergePicking_PickCompletedPrintEBill", checkEdit.Checked.ToString());
             }
 
             else if (checkEdit.Name == "chkAutoDeliveryAfterPrint")
             {
-                KS2_Commons.SavaOptions("PreSaleMergePicking_AutoDeliveryAfterPrint", checkEdit.Checked.ToString());
+                Torvoza.KingShop.BLL.Common.SaveAppSetting("PreSaleMergePicking_AutoDeliveryAfterPrint", checkEdit.Checked.ToString());
             }
         }
 
@@ -400,8 +398,7 @@ namespace Torvoza.Kingshop.AgainPicking
 
                     if (!string.IsNullOrWhiteSpace(LabelNo))
                     {
-                        BusinessCommon.ShowMessage("此标签已被扫描，不能重复扫描", "提示", AudioType.AUDIO_ERROR);
-                        return;
+                        GoodsLabel.SaveGoodsLabelBill(LabelNo, txtPickingNo.Text.Trim(), "零售订单");
                     }
                     DataSet ds = new DataSet();
                     ds.Tables.Add((dgPickingGoods.DataSource as DataTable).Clone());

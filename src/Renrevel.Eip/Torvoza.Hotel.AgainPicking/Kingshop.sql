@@ -1,0 +1,111 @@
+-- 预售合并打单 (Torvoza.Kingshop.AgainPicking): the tables and columns the station uses, on MariaDB.
+CREATE TABLE Logistics (
+  LogisticsID VARCHAR(50) PRIMARY KEY,
+  LogisticsName VARCHAR(100) NOT NULL,
+  EExpressType INT NOT NULL DEFAULT 0,
+  LastExpressNo VARCHAR(50) NOT NULL -- 上一个快递单号，下一个单号由它加一
+);
+CREATE TABLE LogisticsOtherEType (
+  LogisticsName VARCHAR(100) NOT NULL,
+  Type INT NOT NULL,
+  Warehouse_No VARCHAR(50) NOT NULL,
+  EExpressType INT NOT NULL,
+  PRIMARY KEY (LogisticsName, Type, Warehouse_No)
+);
+CREATE TABLE RetailOrder (
+  RetailOrderID VARCHAR(50) PRIMARY KEY,
+  OrderType VARCHAR(20) NOT NULL DEFAULT '预售直发',
+  OrderStatusID INT NOT NULL DEFAULT 0,
+  OperatorStatusID INT NOT NULL DEFAULT 1,
+  IsLock TINYINT(1) NOT NULL DEFAULT 0,
+  Consignee VARCHAR(50) NOT NULL DEFAULT '',
+  Mobile VARCHAR(30) NOT NULL DEFAULT '',
+  Address VARCHAR(200) NOT NULL DEFAULT '',
+  OrderProductCode VARCHAR(50),
+  PaymentTypeID VARCHAR(50),
+  IsOnlyDeliveryPostFee TINYINT(1) NOT NULL DEFAULT 0
+);
+CREATE TABLE KS2_Picking (
+  PickingID VARCHAR(50) PRIMARY KEY,
+  LogisticsID VARCHAR(50),
+  Warehouse_No VARCHAR(50) NOT NULL DEFAULT '',
+  KSCustomer_ID VARCHAR(50) NOT NULL DEFAULT '',
+  IsPrintExpress TINYINT(1) NOT NULL DEFAULT 0,
+  PrintUserID VARCHAR(50)
+);
+CREATE TABLE KS2_PickingOrders (
+  PickingID VARCHAR(50) NOT NULL,
+  RetailOrderID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (PickingID, RetailOrderID)
+);
+CREATE TABLE KS2_PickingGoods (
+  LineID INT AUTO_INCREMENT PRIMARY KEY,
+  PickingID VARCHAR(50) NOT NULL,
+  RetailOrderID VARCHAR(50) NOT NULL,
+  GoodsNo VARCHAR(50) NOT NULL,
+  Goods_name VARCHAR(100) NOT NULL DEFAULT '',
+  ColorID VARCHAR(20) NOT NULL,
+  Color VARCHAR(50) NOT NULL DEFAULT '',
+  `Long` VARCHAR(20) NOT NULL DEFAULT '',
+  Size VARCHAR(20) NOT NULL,
+  Quantity INT NOT NULL,
+  ScannedQty INT NOT NULL DEFAULT 0
+);
+CREATE TABLE GoodsBarCode (
+  BarCode VARCHAR(50) PRIMARY KEY,
+  Goods_No VARCHAR(50) NOT NULL,
+  ColorID VARCHAR(20) NOT NULL,
+  `Long` VARCHAR(20) NOT NULL DEFAULT '',
+  Size VARCHAR(20) NOT NULL
+);
+CREATE TABLE GoodsLabel (
+  LabelNo VARCHAR(50) PRIMARY KEY,
+  Goods_No VARCHAR(50) NOT NULL,
+  ColorID VARCHAR(20) NOT NULL,
+  `Long` VARCHAR(20) NOT NULL DEFAULT '',
+  Size VARCHAR(20) NOT NULL,
+  LabelStatus INT NOT NULL DEFAULT 2 -- 2 库存
+);
+CREATE TABLE GoodsLabelBill (
+  LabelNo VARCHAR(50) NOT NULL,
+  BillGoodsID VARCHAR(50) NOT NULL,
+  AccBillType VARCHAR(20) NOT NULL
+);
+CREATE TABLE ChannelOptions (
+  ChannelID VARCHAR(50) NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Data VARCHAR(200) NOT NULL,
+  PRIMARY KEY (ChannelID, Name)
+);
+CREATE TABLE KS2_Options (
+  KSCustomer_ID VARCHAR(50) NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Data VARCHAR(200) NOT NULL,
+  PRIMARY KEY (KSCustomer_ID, Name)
+);
+CREATE TABLE ExpressEBill (
+  RetailOrderID VARCHAR(50) PRIMARY KEY,
+  LogisticsID VARCHAR(50) NOT NULL,
+  WaybillCode VARCHAR(50) NOT NULL
+);
+CREATE TABLE PrinterSetting (
+  MachineName VARCHAR(100) NOT NULL,
+  LogisticsID VARCHAR(50) NOT NULL,
+  PrinterName VARCHAR(100) NOT NULL,
+  PRIMARY KEY (MachineName, LogisticsID)
+);
+CREATE TABLE Delivery (
+  DeliveryID INT AUTO_INCREMENT PRIMARY KEY,
+  RetailOrderID VARCHAR(50) NOT NULL UNIQUE,
+  UserID VARCHAR(50),
+  CreateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE ExpressEBillPrintErrorLog (
+  LogID INT AUTO_INCREMENT PRIMARY KEY,
+  LogType VARCHAR(50) NOT NULL,
+  RetailOrderID VARCHAR(50),
+  Code INT,
+  Msg VARCHAR(500),
+  UserID VARCHAR(50),
+  CreateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
