@@ -1,0 +1,106 @@
+using System.Diagnostics;
+using Xunit;
+
+namespace Torvoza.Kingshop.Tests
+{
+    public class PrintTests
+    {
+        public PrintTests()
+        {
+            Db.Seed();
+        }
+
+        internal static void PickAll(Station station, string pickingID = "P1")
+        {
+            station.ScanPicking(pickingID);
+            foreach (string barcode in new[] { "B1", "B1", "B2" })
+                station.Scan(barcode);
+        }
+
+        internal static int PrintedJobs()
+        {
+            Process lpstat = Process.Start(new ProcessStartInfo("lpstat", "-W completed -o " + Db.Printer) { RedirectStandardOutput = true, UseShellExecute = false });
+            string output = lpstat.StandardOutput.ReadToEnd();
+            lpstat.WaitForExit();
+            return output.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries).Length;
+        }
+
+        [Fact]
+        public void WaybillIsPrintedWithANewNumberForEachPicking()
+        {
+            int jobs = PrintedJobs();
+            using (Station station = new Station())
+            {
+                PickAll(station);
+                station.Click("btnPrintEBill");
+                Assert.Empty(station.Messages);
+                Assert.Equal("打印成功", station.Lines.Rows[0]["OperateStatus"]);
+                Assert.Equal("SF1000000010", station.Lines.Rows[0]["ExpressNo"]);
+                Assert.Equal(jobs + 1, PrintedJobs());
+                Assert.Equal(2L, Db.Scalar("SELECT COUNT(*) FROM ExpressEBill WHERE WaybillCode = 'SF1000000010'"));
+                Assert.Equal(true, Db.Scalar("SELECT IsPrintExpress FROM KS2_Picking WHERE PickingID = 'P1'"));
+
+                Db.Execute("INSERT INTO RetailOrder (RetailOrderID) VALUES ('R3'); INSERT INTO KS2_Picking (PickingID, LogisticsID) VALUES ('P2', 'SF');" +
+                    "INSERT INTO KS2_PickingOrders VALUES ('P2', 'R3'); INSERT INTO KS2_PickingGoods (PickingID, RetailOrderID, GoodsNo, ColorID, Size, Quantity) VALUES ('P2', 'R3', 'G2', '02', 'L', 1)");
+                station.ScanPicking("P2");
+                station.Scan("B2");
+                station.Click("btnPrintEBill");
+                Assert.Equal("SF1000000011", station.Lines.Rows[0]["ExpressNo"]);
+            }
+        }
+
+        [Fact]
+        public void WaybillIsPrintedByItselfOnceAllGoodsAreScannedWhenTicked()
+        {
+            using (Station station = new Station(printWhenPicked: true))
+            {
+                PickAll(station);
+                station.WaitFor(() => "打印成功".Equals(station.Lines.Rows[0]["OperateStatus"]));
+                Assert.Equal("SF1000000010", station.Lines.Rows[0]["ExpressNo"]);
+            }
+        }
+
+        [Fact]
+        public void PrintIsRefusedUntilPickedWithOpenOrdersAndALogisticsCompanyAndOnlyOnce()
+        {
+            using (Station station = new Station())
+            {
+                station.ScanPicking("P1");
+                station.Scan("B1");
+                station.Click("btnFreshPrintEBill");
+                station.Click("btnPrintEBill");
+                Assert.Equal("未拣货完成无法打印快递单", station.Lines.Rows[0]["Msg"]);
+                station.Scan("B1");
+                station.Scan("B2");
+                Db.Execute("UPDATE RetailOrder SET OrderStatusID = 1 WHERE RetailOrderID = 'R2'");
+                station.Click("btnPrintEBill");
+                Db.Execute("UPDATE RetailOrder SET OrderStatusID = 0 WHERE RetailOrderID = 'R2'");
+                station.Click("btnPrintEBill");
+                station.Click("btnPrintEBill");
+                Db.Execute("UPDATE KS2_Picking SET LogisticsID = NULL");
+                station.ScanPicking("P1");
+                station.Click("btnPrintEBill");
+                Assert.Equal(new[] { "拣货单[P1]尚未打印,不能重新打印", "零售订单状态异常", "拣货单[P1]已打印,不能重复打印", "拣货单[P1]物流公司为空,不能打印" }, station.Messages);
+                Assert.Equal(1L, Db.Scalar("SELECT COUNT(DISTINCT WaybillCode) FROM ExpressEBill"));
+            }
+        }
+
+        [Fact]
+        public void PrintedWaybillIsReprintedWithItsNumber()
+        {
+            using (Station station = new Station())
+            {
+                PickAll(station);
+                station.Click("btnPrintEBill");
+                int jobs = PrintedJobs();
+                station.ScanPicking("P1");
+                Assert.Equal("打印成功", station.Lines.Rows[0]["OperateStatus"]);
+                station.Click("btnFreshPrintEBill");
+                Assert.Empty(station.Messages);
+                Assert.Equal(jobs + 1, PrintedJobs());
+                Assert.Equal("SF1000000010", station.Lines.Rows[0]["ExpressNo"]);
+                Assert.Equal("SF1000000010", Db.Scalar("SELECT LastExpressNo FROM Logistics"));
+            }
+        }
+    }
+}
