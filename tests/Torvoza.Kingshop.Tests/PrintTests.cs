@@ -1,4 +1,6 @@
+using System;
 using System.Diagnostics;
+using System.Linq;
 using Xunit;
 
 namespace Torvoza.Kingshop.Tests
@@ -17,18 +19,21 @@ namespace Torvoza.Kingshop.Tests
                 station.Scan(barcode);
         }
 
-        internal static int PrintedJobs()
+        /// <summary>
+        /// The number of the last job on the waybill printer's CUPS queue (lines "Kingshop_Waybill-12 root ...").
+        /// </summary>
+        internal static int LastJob()
         {
-            Process lpstat = Process.Start(new ProcessStartInfo("lpstat", "-W completed -o " + Db.Printer) { RedirectStandardOutput = true, UseShellExecute = false });
+            Process lpstat = Process.Start(new ProcessStartInfo("lpstat", "-W all -o " + Db.Printer) { RedirectStandardOutput = true, UseShellExecute = false });
             string output = lpstat.StandardOutput.ReadToEnd();
             lpstat.WaitForExit();
-            return output.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries).Length;
+            return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line => int.Parse(line.Split(' ')[0].Split('-').Last())).DefaultIfEmpty(0).Max();
         }
 
         [Fact]
         public void WaybillIsPrintedWithANewNumberForEachPicking()
         {
-            int jobs = PrintedJobs();
+            int job = LastJob();
             using (Station station = new Station())
             {
                 PickAll(station);
@@ -36,7 +41,7 @@ namespace Torvoza.Kingshop.Tests
                 Assert.Empty(station.Messages);
                 Assert.Equal("打印成功", station.Lines.Rows[0]["OperateStatus"]);
                 Assert.Equal("SF1000000010", station.Lines.Rows[0]["ExpressNo"]);
-                Assert.Equal(jobs + 1, PrintedJobs());
+                Assert.Equal(job + 1, LastJob());
                 Assert.Equal(2L, Db.Scalar("SELECT COUNT(*) FROM ExpressEBill WHERE WaybillCode = 'SF1000000010'"));
                 Assert.Equal(true, Db.Scalar("SELECT IsPrintExpress FROM KS2_Picking WHERE PickingID = 'P1'"));
 
@@ -92,12 +97,12 @@ namespace Torvoza.Kingshop.Tests
             {
                 PickAll(station);
                 station.Click("btnPrintEBill");
-                int jobs = PrintedJobs();
+                int job = LastJob();
                 station.ScanPicking("P1");
                 Assert.Equal("打印成功", station.Lines.Rows[0]["OperateStatus"]);
                 station.Click("btnFreshPrintEBill");
                 Assert.Empty(station.Messages);
-                Assert.Equal(jobs + 1, PrintedJobs());
+                Assert.Equal(job + 1, LastJob());
                 Assert.Equal("SF1000000010", station.Lines.Rows[0]["ExpressNo"]);
                 Assert.Equal("SF1000000010", Db.Scalar("SELECT LastExpressNo FROM Logistics"));
             }

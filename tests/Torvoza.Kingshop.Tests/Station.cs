@@ -63,10 +63,8 @@ namespace Torvoza.Kingshop.Tests
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
-            Assert(done());
+            Xunit.Assert.True(done(), "timed out");
         }
-
-        private static void Assert(bool condition) => Xunit.Assert.True(condition, "timed out");
 
         private void Enter(string box, string text)
         {
