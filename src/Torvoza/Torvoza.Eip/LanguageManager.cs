@@ -14,7 +14,7 @@ namespace Torvoza.Eip
     {
         public static string GetLanguage(string section, string key)
         {
-            return Find(section, key) ?? key;
+            return Find(Load(), section, key) ?? key;
         }
 
         /// <summary>
@@ -22,22 +22,28 @@ namespace Torvoza.Eip
         /// </summary>
         public static void GridViewSetCaption(GridView view, string section, Dictionary<string, string> fields, bool hideNoCaption)
         {
+            XmlDocument language = Load();
             foreach (GridColumn column in view.Columns)
             {
                 string caption;
                 if (!fields.TryGetValue(column.FieldName, out caption))
-                    caption = Find(section, column.FieldName);
+                    caption = Find(language, section, column.FieldName);
                 if (caption != null)
                     column.Caption = caption;
                 column.Visible = caption != null || !hideNoCaption;
             }
         }
 
-        private static string Find(string section, string key)
+        private static XmlDocument Load()
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Language.xml"));
-            XmlNode node = doc.SelectSingleNode(string.Format("/Language/Text[@Section='{0}' and @Key='{1}']", section, key));
+            return doc;
+        }
+
+        private static string Find(XmlDocument language, string section, string key)
+        {
+            XmlNode node = language.SelectSingleNode(string.Format("/Language/Text[@Section='{0}' and @Key='{1}']", section, key));
             return node?.Attributes["Value"].Value;
         }
     }
