@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using Torvoza.Fgs.Agent;
 using Xunit;
 
 namespace Torvoza.Kingshop.Tests
@@ -42,10 +43,10 @@ namespace Torvoza.Kingshop.Tests
                 Assert.Equal("打印成功", station.Lines.Rows[0]["OperateStatus"]);
                 Assert.Equal("SF1000000010", station.Lines.Rows[0]["ExpressNo"]);
                 Assert.Equal(job + 1, LastJob());
-                Assert.Equal(2L, Db.Scalar("SELECT COUNT(*) FROM ExpressEBill WHERE WaybillCode = 'SF1000000010'"));
-                Assert.Equal(true, Db.Scalar("SELECT IsPrintExpress FROM KS2_Picking WHERE PickingID = 'P1'"));
+                Assert.Equal(2L, Generic.Scalar("SELECT COUNT(*) FROM ExpressEBill WHERE WaybillCode = 'SF1000000010'"));
+                Assert.Equal(true, Generic.Scalar("SELECT IsPrintExpress FROM KS2_Picking WHERE PickingID = 'P1'"));
 
-                Db.Execute("INSERT INTO RetailOrder (RetailOrderID) VALUES ('R3'); INSERT INTO KS2_Picking (PickingID, LogisticsID) VALUES ('P2', 'SF');" +
+                Generic.Execute("INSERT INTO RetailOrder (RetailOrderID) VALUES ('R3'); INSERT INTO KS2_Picking (PickingID, LogisticsID) VALUES ('P2', 'SF');" +
                     "INSERT INTO KS2_PickingOrders VALUES ('P2', 'R3'); INSERT INTO KS2_PickingGoods (PickingID, RetailOrderID, GoodsNo, ColorID, Size, Quantity) VALUES ('P2', 'R3', 'G2', '02', 'L', 1)");
                 station.ScanPicking("P2");
                 station.Scan("B2");
@@ -77,16 +78,16 @@ namespace Torvoza.Kingshop.Tests
                 Assert.Equal("未拣货完成无法打印快递单", station.Lines.Rows[0]["Msg"]);
                 station.Scan("B1");
                 station.Scan("B2");
-                Db.Execute("UPDATE RetailOrder SET OrderStatusID = 1 WHERE RetailOrderID = 'R2'");
+                Generic.Execute("UPDATE RetailOrder SET OrderStatusID = 1 WHERE RetailOrderID = 'R2'");
                 station.Click("btnPrintEBill");
-                Db.Execute("UPDATE RetailOrder SET OrderStatusID = 0 WHERE RetailOrderID = 'R2'");
+                Generic.Execute("UPDATE RetailOrder SET OrderStatusID = 0 WHERE RetailOrderID = 'R2'");
                 station.Click("btnPrintEBill");
                 station.Click("btnPrintEBill");
-                Db.Execute("UPDATE KS2_Picking SET LogisticsID = NULL");
+                Generic.Execute("UPDATE KS2_Picking SET LogisticsID = NULL");
                 station.ScanPicking("P1");
                 station.Click("btnPrintEBill");
                 Assert.Equal(new[] { "拣货单[P1]尚未打印,不能重新打印", "零售订单状态异常", "拣货单[P1]已打印,不能重复打印", "拣货单[P1]物流公司为空,不能打印" }, station.Messages);
-                Assert.Equal(1L, Db.Scalar("SELECT COUNT(DISTINCT WaybillCode) FROM ExpressEBill"));
+                Assert.Equal(1L, Generic.Scalar("SELECT COUNT(DISTINCT WaybillCode) FROM ExpressEBill"));
             }
         }
 
@@ -104,7 +105,7 @@ namespace Torvoza.Kingshop.Tests
                 Assert.Empty(station.Messages);
                 Assert.Equal(job + 1, LastJob());
                 Assert.Equal("SF1000000010", station.Lines.Rows[0]["ExpressNo"]);
-                Assert.Equal("SF1000000010", Db.Scalar("SELECT LastExpressNo FROM Logistics"));
+                Assert.Equal("SF1000000010", Generic.Scalar("SELECT LastExpressNo FROM Logistics"));
             }
         }
     }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using PluginManager;
 using Torvoza.Kingshop.AgainPicking;
+using Torvoza.Fgs.Agent;
 using Xunit;
 
 namespace Torvoza.Kingshop.Tests
@@ -59,9 +60,9 @@ namespace Torvoza.Kingshop.Tests
             using (Station station = new Station())
             {
                 station.ScanPicking("P9");
-                Db.Execute("UPDATE RetailOrder SET Mobile = '13900000000' WHERE RetailOrderID = 'R2'");
+                Generic.Execute("UPDATE RetailOrder SET Mobile = '13900000000' WHERE RetailOrderID = 'R2'");
                 station.ScanPicking("P1");
-                Db.Execute("UPDATE RetailOrder SET OrderType = '普通' WHERE RetailOrderID = 'R2'");
+                Generic.Execute("UPDATE RetailOrder SET OrderType = '普通' WHERE RetailOrderID = 'R2'");
                 station.ScanPicking("P1");
                 Assert.Equal(new[] { "请检查拣货单是否存在", "拣货单[P1]关联的零售订单收货人信息不一致", "拣货单[P1]关联的零售订单必须是预售直发或预售自提产生的" }, station.Messages);
             }
@@ -80,7 +81,7 @@ namespace Torvoza.Kingshop.Tests
                 station.Scan("B1");
                 station.Grid.Refresh();
                 Assert.Equal(Color.Gray, station.Grid.Rows[0].DefaultCellStyle.BackColor);
-                Assert.Equal(2, Db.Scalar("SELECT ScannedQty FROM KS2_PickingGoods WHERE GoodsNo = 'G1'"));
+                Assert.Equal(2, Generic.Scalar("SELECT ScannedQty FROM KS2_PickingGoods WHERE GoodsNo = 'G1'"));
             }
         }
 
@@ -95,7 +96,7 @@ namespace Torvoza.Kingshop.Tests
                 station.Scan("B3");
                 station.Scan("B9");
                 Assert.Equal(new[] { "此条码已完全扫描", "输入的条形码错误", "输入的条形码/货品标签不存在" }, station.Messages);
-                Assert.Equal(1, Db.Scalar("SELECT ScannedQty FROM KS2_PickingGoods WHERE GoodsNo = 'G2'"));
+                Assert.Equal(1, Generic.Scalar("SELECT ScannedQty FROM KS2_PickingGoods WHERE GoodsNo = 'G2'"));
             }
         }
 
@@ -124,7 +125,7 @@ namespace Torvoza.Kingshop.Tests
         [Fact]
         public void GoodsLabelIsCountedAndRecordedOnce()
         {
-            Db.Execute("INSERT INTO KS2_Options VALUES ('C1', 'KS2_CheckGoodsType', '3'); INSERT INTO GoodsLabel (LabelNo, Goods_No, ColorID, Size) VALUES ('L1', 'G1', '01', 'M')");
+            Generic.Execute("INSERT INTO KS2_Options VALUES ('C1', 'KS2_CheckGoodsType', '3'); INSERT INTO GoodsLabel (LabelNo, Goods_No, ColorID, Size) VALUES ('L1', 'G1', '01', 'M')");
             using (Station station = new Station())
             {
                 station.ScanPicking("P1");
@@ -133,14 +134,14 @@ namespace Torvoza.Kingshop.Tests
                 station.Scan("L1");
                 Assert.Equal(new[] { "此标签已被扫描，不能重复扫描" }, station.Messages);
                 Assert.Equal(new object[] { 1, 1 }, station.Lines.AsEnumerable().Select(r => r["ScannedQty"]));
-                Assert.Equal("P1", Db.Scalar("SELECT BillGoodsID FROM GoodsLabelBill WHERE LabelNo = 'L1' AND AccBillType = '零售订单'"));
+                Assert.Equal("P1", Generic.Scalar("SELECT BillGoodsID FROM GoodsLabelBill WHERE LabelNo = 'L1' AND AccBillType = '零售订单'"));
             }
         }
 
         [Fact]
         public void LabelNotInStockIsRefusedWhereTheWarehouseRequiresIt()
         {
-            Db.Execute("INSERT INTO ChannelOptions VALUES ('W1', 'Ware_BillScanTextMode', '2'), ('W1', 'Ware_ScanLabelMustCheckStatus', '1');" +
+            Generic.Execute("INSERT INTO ChannelOptions VALUES ('W1', 'Ware_BillScanTextMode', '2'), ('W1', 'Ware_ScanLabelMustCheckStatus', '1');" +
                 "INSERT INTO GoodsLabel (LabelNo, Goods_No, ColorID, Size, LabelStatus) VALUES ('L1', 'G1', '01', 'M', 2), ('L2', 'G1', '01', 'M', 1)");
             using (Station station = new Station())
             {
@@ -148,7 +149,7 @@ namespace Torvoza.Kingshop.Tests
                 station.Scan("L2");
                 station.Scan("L1");
                 Assert.Equal(new[] { "标签状态须为“库存”才可进行扫描" }, station.Messages);
-                Assert.Equal(1, Db.Scalar("SELECT ScannedQty FROM KS2_PickingGoods WHERE GoodsNo = 'G1'"));
+                Assert.Equal(1, Generic.Scalar("SELECT ScannedQty FROM KS2_PickingGoods WHERE GoodsNo = 'G1'"));
             }
         }
     }

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using MySqlConnector;
+using Torvoza.Fgs.Agent;
 using Torvoza.Kingshop.AgainPicking;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -83,7 +82,7 @@ namespace Torvoza.Kingshop.Tests
     }
 
     /// <summary>
-    /// The station's database (App.config's connection string): each test starts from one pre-sale merged picking P1
+    /// The station's database, through the station's own data access: each test starts from one pre-sale merged picking P1
     /// of two orders R1, R2 to one consignee, with goods G1 ×2 (order R1) and G2 ×1 (order R2), sent by SF.
     /// </summary>
     internal static class Db
@@ -92,9 +91,9 @@ namespace Torvoza.Kingshop.Tests
 
         public static void Seed()
         {
-            Execute(string.Join(";", new[] { "Logistics", "LogisticsOtherEType", "RetailOrder", "KS2_Picking", "KS2_PickingOrders", "KS2_PickingGoods", "GoodsBarCode",
+            Generic.Execute(string.Join(";", new[] { "Logistics", "LogisticsOtherEType", "RetailOrder", "KS2_Picking", "KS2_PickingOrders", "KS2_PickingGoods", "GoodsBarCode",
                 "GoodsLabel", "GoodsLabelBill", "ChannelOptions", "KS2_Options", "ExpressEBill", "PrinterSetting", "Delivery", "ExpressEBillPrintErrorLog" }.Select(t => "DELETE FROM " + t)));
-            Execute("INSERT INTO Logistics (LogisticsID, LogisticsName, LastExpressNo) VALUES ('SF', '顺丰速运', 'SF1000000009');" +
+            Generic.Execute("INSERT INTO Logistics (LogisticsID, LogisticsName, LastExpressNo) VALUES ('SF', '顺丰速运', 'SF1000000009');" +
                 "INSERT INTO PrinterSetting VALUES (@p0, 'SF', @p1);" +
                 "INSERT INTO RetailOrder (RetailOrderID, Consignee, Mobile, Address) VALUES ('R1', '张小三', '13812345678', '上海市徐汇区'), ('R2', '张小三', '13812345678', '上海市徐汇区');" +
                 "INSERT INTO KS2_Picking (PickingID, LogisticsID, Warehouse_No, KSCustomer_ID) VALUES ('P1', 'SF', 'W1', 'C1');" +
@@ -104,27 +103,5 @@ namespace Torvoza.Kingshop.Tests
                 "INSERT INTO GoodsBarCode (BarCode, Goods_No, ColorID, Size) VALUES ('B1', 'G1', '01', 'M'), ('B2', 'G2', '02', 'L'), ('B3', 'G3', '03', 'S')",
                 Environment.MachineName, Printer);
         }
-
-        public static void Execute(string sql, params object[] values)
-        {
-            using (MySqlConnection connection = new MySqlConnection(ConfigurationManager.ConnectionStrings["Kingshop"].ConnectionString))
-            {
-                connection.Open();
-                MySqlCommand command = new MySqlCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                command.ExecuteNonQuery();
-            }
-        }
-
-        public static DataTable Query(string sql)
-        {
-            DataTable table = new DataTable();
-            using (MySqlDataAdapter adapter = new MySqlDataAdapter(sql, ConfigurationManager.ConnectionStrings["Kingshop"].ConnectionString))
-                adapter.Fill(table);
-            return table;
-        }
-
-        public static object Scalar(string sql) => Query(sql).Rows[0][0];
     }
 }
