@@ -37,6 +37,7 @@ namespace Torvoza.Kingshop.Tests
         public void ShunFengSeriesGetsTheNextCheckDigit()
         {
             Assert.Equal(new[] { "123456789012", "123456789021" }, Function.CreateN("123456789012", 2));
+            Assert.Equal(new[] { "012345678901", "012345678910", "012345678929" }, Function.CreateN("012345678901", 3));
         }
 
         [Fact]
@@ -48,7 +49,9 @@ namespace Torvoza.Kingshop.Tests
         [Fact]
         public void AmountIsWrittenInChineseCapitals()
         {
-            Assert.Equal("壹仟贰佰叁拾肆元伍角零分", NumToChinese.ChangeChinese(-1234.5));
+            Assert.Equal("壹仟贰佰叁拾肆元伍角", NumToChinese.ChangeChinese(-1234.5));
+            Assert.Equal("壹佰元整", NumToChinese.ChangeChinese(100));
+            Assert.Equal("壹亿零壹万元零壹分", NumToChinese.ChangeChinese(100010000.01));
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Torvoza.KingShop.BLL
         {
             bool _exit = false;
             RegistryKey registry = Registry.LocalMachine;
-            RegistryKey currentUser = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
+            RegistryKey currentUser = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
             string[] subkeyNames;
             subkeyNames = currentUser.GetValueNames();
             foreach (string keyName1 in subkeyNames)
@@ -76,9 +76,9 @@ namespace Torvoza.KingShop.BLL
         public static bool WriteKey(string keyName, string keyValue)
         {
             RegistryKey registry = Registry.LocalMachine;
-            RegistryKey k = registry.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
             try
             {
+                RegistryKey k = registry.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
                 k.SetValue(keyName, keyValue);
                 registry.Close();
                 return true;
@@ -95,10 +95,10 @@ namespace Torvoza.KingShop.BLL
         public static void DeleteKey(string keyName)
         {
             RegistryKey registry = Registry.LocalMachine;
-            RegistryKey currentUser = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
             string[] subkeyNames;
             try
             {
+                RegistryKey currentUser = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
                 subkeyNames = currentUser.GetValueNames();
                 foreach (string _keyName in subkeyNames)
                 {

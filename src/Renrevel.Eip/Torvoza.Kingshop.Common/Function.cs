@@ -115,7 +115,7 @@ namespace Torvoza.KingShop.BLL
                 }
                 NoList.Add(nextNo + c12A.ToString());
                 strPostNo = nextNo + c12A.ToString();
-                preFix = (long.Parse(preFix) + 1).ToString();
+                preFix = (long.Parse(preFix) + 1).ToString().PadLeft(11, '0');
             }
             return NoList;
         }
