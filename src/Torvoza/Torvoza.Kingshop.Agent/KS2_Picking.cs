@@ -65,8 +65,14 @@ namespace Torvoza.Kingshop.Agent
             string waybillCode = orders.AsEnumerable().Select(row => ConvertService.ConvertToString(row["WaybillCode"])).FirstOrDefault(code => code != "");
             if (waybillCode == null)
             {
-                waybillCode = Function.GetTransportNo(ConvertService.ConvertToString(Generic.Scalar("SELECT LastExpressNo FROM Logistics WHERE LogisticsID = @p0", logisticsID)));
-                Generic.Execute("UPDATE Logistics SET LastExpressNo = @p1 WHERE LogisticsID = @p0", logisticsID, waybillCode);
+                string lastExpressNo;
+                do
+                {
+                    lastExpressNo = ConvertService.ConvertToString(Generic.Scalar("SELECT LastExpressNo FROM Logistics WHERE LogisticsID = @p0", logisticsID));
+                    waybillCode = Function.GetTransportNo(lastExpressNo);
+                }
+                //另一站点已取走这个单号时重新取号
+                while (Generic.Execute("UPDATE Logistics SET LastExpressNo = @p1 WHERE LogisticsID = @p0 AND LastExpressNo = @p2", logisticsID, waybillCode, lastExpressNo) == 0);
             }
             Generic.Execute("INSERT IGNORE INTO ExpressEBill (RetailOrderID, LogisticsID, WaybillCode) SELECT RetailOrderID, @p1, @p2 FROM KS2_PickingOrders WHERE PickingID = @p0", pickingID, logisticsID, waybillCode);
 

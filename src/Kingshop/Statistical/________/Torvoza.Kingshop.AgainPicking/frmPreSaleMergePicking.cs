@@ -52,7 +52,7 @@ namespace Torvoza.Kingshop.AgainPicking
 
         private void DoPrintWork()
         {
-            while (true)
+            while (!IsDisposed)
             {
                 if (PickingIDList.Count > 0 && !IsPrinting)
                 {
@@ -63,7 +63,7 @@ namespace Torvoza.Kingshop.AgainPicking
                     }
 
                     if (string.IsNullOrEmpty(PickingID)) continue;
-                    Print(PickingID);
+                    Invoke((Action)(() => Print(PickingID)));
                 }
                 else
                 {
@@ -80,6 +80,13 @@ namespace Torvoza.Kingshop.AgainPicking
         {
             DataTable dataTable = dgPickingGoods.DataSource as DataTable;
             if (dataTable == null) return;
+            if (dataTable.Rows.Count == 0 || ConvertService.ConvertToString(dataTable.Rows[0]["PickingID"]) != PickingID)
+            {
+                //已切换拣货单：重新读取队列中的拣货单
+                dataTable = KS2_Picking.FindPreSalePicking(PickingID).Result.Tables["KS2_Picking"];
+                dataTable.Columns.Add("OperateStatus", typeof(string));
+                dataTable.Columns.Add("Msg", typeof(string));
+            }
 
             DataRow row = dataTable.Rows[0];
             string RetailOrderID = ConvertService.ConvertToString(row["RetailOrderID"]);
@@ -414,6 +421,15 @@ namespace Torvoza.Kingshop.AgainPicking
 
                     drPicGoods["ScannedQty"] = ConvertService.ConvertToInt(drPicGoods["ScannedQty"]) + 1;
 
+                    //是否全部扫描
+                    foreach (DataRow dr in (dgPickingGoods.DataSource as DataTable).Rows)
+                    {
+                        if (ConvertService.ConvertToInt(dr["Quantity"]) != ConvertService.ConvertToInt(dr["ScannedQty"]))
+                        {
+                            return;
+                        }
+                    }
+
                     //启用自动分拣，记录切换拣货单ID
                     if (chkPickCompletedPrintEBill.Checked)
                     {
@@ -421,15 +437,6 @@ namespace Torvoza.Kingshop.AgainPicking
                         {
                             if (!PickingIDList.Contains(txtPickingNo.Text))
                                 PickingIDList.Enqueue(txtPickingNo.Text);
-                        }
-                    }
-
-                    //是否全部扫描
-                    foreach (DataRow dr in (dgPickingGoods.DataSource as DataTable).Rows)
-                    {
-                        if (ConvertService.ConvertToInt(dr["Quantity"]) != ConvertService.ConvertToInt(dr["ScannedQty"]))
-                        {
-                            return;
                         }
                     }
 
@@ -508,8 +515,14 @@ namespace Torvoza.Kingshop.AgainPicking
                 //挂起多线程打印
                 //挂起多线程分拣完成打印
                 t.Suspend();
-                Print(pickingID);
-                t.Resume();
+                try
+                {
+                    Print(pickingID);
+                }
+                finally
+                {
+                    t.Resume();
+                }
             }
             else
             {
@@ -558,8 +571,14 @@ namespace Torvoza.Kingshop.AgainPicking
                 //挂起多线程打印
                 //挂起多线程分拣完成打印
                 t.Suspend();
-                Print(pickingID);
-                t.Resume();
+                try
+                {
+                    Print(pickingID);
+                }
+                finally
+                {
+                    t.Resume();
+                }
             }
             else
             {
