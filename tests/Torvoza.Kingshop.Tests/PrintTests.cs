@@ -1,13 +1,25 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Torvoza.Common;
 using Torvoza.Fgs.Agent;
+using Torvoza.Kingshop.Agent;
 using Xunit;
 
 namespace Torvoza.Kingshop.Tests
 {
     public class PrintTests
     {
+        /// <summary>
+        /// A second picking P2 of one order R3 with G2 ×1, sent by SF.
+        /// </summary>
+        private const string Picking2 = "INSERT INTO RetailOrder (RetailOrderID) VALUES ('R3'); INSERT INTO KS2_Picking (PickingID, LogisticsID) VALUES ('P2', 'SF');" +
+            "INSERT INTO KS2_PickingOrders VALUES ('P2', 'R3'); INSERT INTO KS2_PickingGoods (PickingID, RetailOrderID, GoodsNo, ColorID, Size, Quantity) VALUES ('P2', 'R3', 'G2', '02', 'L', 1)";
+
         public PrintTests()
         {
             Db.Seed();
@@ -46,23 +58,46 @@ namespace Torvoza.Kingshop.Tests
                 Assert.Equal(2L, Generic.Scalar("SELECT COUNT(*) FROM ExpressEBill WHERE WaybillCode = 'SF1000000010'"));
                 Assert.Equal(true, Generic.Scalar("SELECT IsPrintExpress FROM KS2_Picking WHERE PickingID = 'P1'"));
 
-                Generic.Execute("INSERT INTO RetailOrder (RetailOrderID) VALUES ('R3'); INSERT INTO KS2_Picking (PickingID, LogisticsID) VALUES ('P2', 'SF');" +
-                    "INSERT INTO KS2_PickingOrders VALUES ('P2', 'R3'); INSERT INTO KS2_PickingGoods (PickingID, RetailOrderID, GoodsNo, ColorID, Size, Quantity) VALUES ('P2', 'R3', 'G2', '02', 'L', 1)");
+                Generic.Execute(Picking2);
                 station.ScanPicking("P2");
                 station.Scan("B2");
                 station.Click("btnPrintEBill");
                 Assert.Equal("SF1000000011", station.Lines.Rows[0]["ExpressNo"]);
             }
+
+            //two stations fill the waybills of their pickings for SF at the same time, a few times over
+            using (Barrier barrier = new Barrier(2))
+                for (int round = 0; round < 10; round++)
+                {
+                    Generic.Execute("DELETE FROM ExpressEBill");
+                    Task<string>[] fills = new[] { "P1", "P2" }.Select(pickingID => Task.Factory.StartNew(() =>
+                    {
+                        barrier.SignalAndWait();
+                        return ConvertService.ConvertToString(KS2_Picking.PickingFillExpressEBill(pickingID, "SF", "", new DataSet()).Result.Tables[0].Rows[0]["WaybillCode"]);
+                    }, TaskCreationOptions.LongRunning)).ToArray();
+                    Assert.NotEqual(fills[0].Result, fills[1].Result);
+                }
         }
 
         [Fact]
         public void WaybillIsPrintedByItselfOnceAllGoodsAreScannedWhenTicked()
         {
+            Generic.Execute(Picking2);
             using (Station station = new Station(printWhenPicked: true))
             {
-                PickAll(station);
+                station.ScanPicking("P2");
+                station.Scan("B2");
+                station.ScanPicking("P1");
+                station.WaitFor(() => true.Equals(Generic.Scalar("SELECT IsPrintExpress FROM KS2_Picking WHERE PickingID = 'P2'")));
+                station.Scan("B1");
+                Thread.Sleep(500);
+                Application.DoEvents();
+                Assert.Equal(DBNull.Value, station.Lines.Rows[0]["OperateStatus"]);
+                station.Scan("B1");
+                station.Scan("B2");
                 station.WaitFor(() => "打印成功".Equals(station.Lines.Rows[0]["OperateStatus"]));
-                Assert.Equal("SF1000000010", station.Lines.Rows[0]["ExpressNo"]);
+                Assert.Equal("SF1000000011", station.Lines.Rows[0]["ExpressNo"]);
+                Assert.Empty(station.Messages);
             }
         }
 
