@@ -13,5 +13,5 @@ for i in $(seq 30); do lpstat -r >/dev/null 2>&1 && break; sleep 1; done
 lpadmin -p Kingshop_Waybill -E -v file:///dev/null
 mariadb -e "DROP DATABASE IF EXISTS kingshop; CREATE DATABASE kingshop CHARACTER SET utf8mb4;
   CREATE USER IF NOT EXISTS 'kingshop'@'localhost' IDENTIFIED BY 'kingshop'; GRANT ALL ON kingshop.* TO 'kingshop'@'localhost';"
-mariadb kingshop < src/Renrevel.Eip/Torvoza.Hotel.AgainPicking/Kingshop.sql
+mariadb kingshop < src/Renrevel.Eip/Torvoza.Kingshop.AgainPicking/Kingshop.sql
 xvfb-run -a dotnet test tests/Torvoza.Kingshop.Tests
