@@ -223,7 +223,7 @@ namespace Torvoza.Kingshop.AgainPicking
             this.dgPickingGoods.TabIndex = 0;
             this.dgPickingGoods.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvPickingGoods});
-            this.dgPickingGoods.DataSourceChanged += new System.EventHandler(this.devGridControl1_DataSourceChanged);
+            this.dgPickingGoods.DataSourceChanged += new System.EventHandler(this.dgPickingGoods_DataSourceChanged);
             // 
             // gvPickingGoods
             // 
@@ -232,7 +232,7 @@ namespace Torvoza.Kingshop.AgainPicking
             this.gvPickingGoods.Name = "gvPickingGoods";
             this.gvPickingGoods.OptionsView.ColumnAutoWidth = false;
             this.gvPickingGoods.OptionsView.ShowGroupPanel = false;
-            this.gvPickingGoods.RowStyle += new DevExpress.XtraGrid.Views.Grid.RowStyleEventHandler(this.gridView1_RowStyle);
+            this.gvPickingGoods.RowStyle += new DevExpress.XtraGrid.Views.Grid.RowStyleEventHandler(this.gvPickingGoods_RowStyle);
             // 
             // panel1
             // 

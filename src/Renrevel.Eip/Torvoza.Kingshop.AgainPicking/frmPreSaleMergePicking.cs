@@ -34,14 +34,14 @@ namespace Torvoza.Kingshop.AgainPicking
         private readonly int thPrintWorkSleepTime = 200;
         private bool IsPrinting = false;
         private readonly bool IsCheckOrderState = true;
-        private readonly Thread t = null;
+        private readonly Thread printThread = null;
         private bool IsWare_ScanLabelMustCheckStatus;
 
         public frmPreSaleMergePicking()
         {
             InitializeComponent();
-            t = new Thread(DoPrintWork) { IsBackground = true, Name = "My Thread" };
-            t.Start();
+            printThread = new Thread(DoPrintWork) { IsBackground = true, Name = "PrintWork" };
+            printThread.Start();
             Control.CheckForIllegalCrossThreadCalls = false;
             DevExpress.Data.CurrencyDataController.DisableThreadingProblemsDetection = true;
 
@@ -277,20 +277,20 @@ namespace Torvoza.Kingshop.AgainPicking
                 gvPickingGoods.BestFitColumns();
 
 
-                DataSet booleanDs = Generic.GetTableData("ChannelOptions", "Data ", " and  Name = 'Ware_BillScanTextMode' and ChannelID = '" + ds.Tables["KS2_Picking"].Rows[0]["Warehouse_No"].ToString().Replace("'", "''") + "' ");
-                if (booleanDs.Tables[0].Rows.Count == 1)
+                DataSet scanModeDs = Generic.GetTableData("ChannelOptions", "Data ", " and  Name = 'Ware_BillScanTextMode' and ChannelID = '" + ds.Tables["KS2_Picking"].Rows[0]["Warehouse_No"].ToString().Replace("'", "''") + "' ");
+                if (scanModeDs.Tables[0].Rows.Count == 1)
                 {
-                    type = booleanDs.Tables[0].Rows[0]["Data"].ToString();
+                    type = scanModeDs.Tables[0].Rows[0]["Data"].ToString();
                 }
                 else
                 {
                     type = KS2_OptionsProcess.GetOptionsData(ds.Tables["KS2_Picking"].Rows[0]["KSCustomer_ID"].ToString(), "KS2_CheckGoodsType");
                 }
 
-                DataSet booleanDs2 = Generic.GetTableData("ChannelOptions", "Data ", " and  Name = 'Ware_ScanLabelMustCheckStatus' and ChannelID = '" + ds.Tables["KS2_Picking"].Rows[0]["Warehouse_No"].ToString().Replace("'", "''") + "' ");
-                if (booleanDs2.Tables[0].Rows.Count > 0)
+                DataSet checkStatusDs = Generic.GetTableData("ChannelOptions", "Data ", " and  Name = 'Ware_ScanLabelMustCheckStatus' and ChannelID = '" + ds.Tables["KS2_Picking"].Rows[0]["Warehouse_No"].ToString().Replace("'", "''") + "' ");
+                if (checkStatusDs.Tables[0].Rows.Count > 0)
                 {
-                    IsWare_ScanLabelMustCheckStatus = ConvertService.ConvertToBool(booleanDs2.Tables[0].Rows[0]["Data"].ToString());
+                    IsWare_ScanLabelMustCheckStatus = ConvertService.ConvertToBool(checkStatusDs.Tables[0].Rows[0]["Data"].ToString());
                 }
                 else
                 {
@@ -349,8 +349,8 @@ namespace Torvoza.Kingshop.AgainPicking
                     }
 
                     DataTable dataTable = KS2_Commons.GetCustomTableColumns("GoodsLabelBill", "BillGoodsID,AccBillType", txtPickingNo.Text.Trim() + ",零售订单", "LabelNo").Result.Tables[0];
-                    DataRow[] foundRows2 = dataTable.Select("LabelNo='" + barcode + "'");
-                    if (foundRows2.Length > 0)
+                    DataRow[] foundRows = dataTable.Select("LabelNo='" + barcode + "'");
+                    if (foundRows.Length > 0)
                     {
                         //已经扫描处理返回
                         BusinessCommon.ShowMessage("此标签已被扫描，不能重复扫描", "提示", AudioType.AUDIO_ERROR);
@@ -460,7 +460,7 @@ namespace Torvoza.Kingshop.AgainPicking
             }
         }
 
-        private void devGridControl1_DataSourceChanged(object sender, EventArgs e)
+        private void dgPickingGoods_DataSourceChanged(object sender, EventArgs e)
         {
             Dictionary<string, string> dicFields = new Dictionary<string, string>
             {
@@ -510,18 +510,18 @@ namespace Torvoza.Kingshop.AgainPicking
             }
 
             //没有正在打印且多线程打印启动中，直接打印
-            if (!IsPrinting && t != null)
+            if (!IsPrinting && printThread != null)
             {
                 //挂起多线程打印
                 //挂起多线程分拣完成打印
-                t.Suspend();
+                printThread.Suspend();
                 try
                 {
                     Print(pickingID);
                 }
                 finally
                 {
-                    t.Resume();
+                    printThread.Resume();
                 }
             }
             else
@@ -566,18 +566,18 @@ namespace Torvoza.Kingshop.AgainPicking
             }
 
             //没有正在打印且多线程打印启动中，直接打印
-            if (!IsPrinting && t != null)
+            if (!IsPrinting && printThread != null)
             {
                 //挂起多线程打印
                 //挂起多线程分拣完成打印
-                t.Suspend();
+                printThread.Suspend();
                 try
                 {
                     Print(pickingID);
                 }
                 finally
                 {
-                    t.Resume();
+                    printThread.Resume();
                 }
             }
             else
@@ -590,7 +590,7 @@ namespace Torvoza.Kingshop.AgainPicking
             }
         }
 
-        private void gridView1_RowStyle(object sender, RowStyleEventArgs e)
+        private void gvPickingGoods_RowStyle(object sender, RowStyleEventArgs e)
         {
             if (e.RowHandle > -1)
             {
@@ -689,16 +689,16 @@ namespace Torvoza.Kingshop.AgainPicking
             {
                 ePrintBase.Desensitization(dsResult.Result);
                 string printerName = KS2_RetailOrderExpressPrint.GetPrinterNameByOther(Environment.MachineName, drLogisticsId);
-                var resut2 = ePrintBase.Print(dsResult.Result, printerName, OpMode, drLogisticsId);
-                if (resut2.Code == 0)
+                var printResult = ePrintBase.Print(dsResult.Result, printerName, OpMode, drLogisticsId);
+                if (printResult.Code == 0)
                 {
                     //打印完成
                     KS2_Picking.SavePickingExpressNo(PickingID, OpMode == OperationMode.PrintViewWithFinish, GlobalObject.UserID);
                 }
                 else
                 {
-                    ret.Code = resut2.Code;
-                    ret.Message = resut2.Message;
+                    ret.Code = printResult.Code;
+                    ret.Message = printResult.Message;
                 }
             }
             else
