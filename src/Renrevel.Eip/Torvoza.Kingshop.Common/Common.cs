@@ -31,24 +31,24 @@ namespace Torvoza.KingShop.BLL
             if (node == null)
                 return "";
             else
-                return (node.Attributes["value"].Value == null ? "" : node.Attributes["value"].Value.ToString());
+                return (node.Attributes["value"].Value == null ? "" : node.Attributes["value"].Value);
         }
         public static bool IsExistKey(string keyName)
         {
-            bool _exit = false;
+            bool isExist = false;
             RegistryKey registry = Registry.LocalMachine;
-            RegistryKey currentUser = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
-            string[] subkeyNames;
-            subkeyNames = currentUser.GetValueNames();
-            foreach (string keyName1 in subkeyNames)
+            RegistryKey runKey = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
+            string[] valueNames;
+            valueNames = runKey.GetValueNames();
+            foreach (string valueName in valueNames)
             {
-                if (keyName1.ToUpper() == keyName.ToUpper())
+                if (valueName.ToUpper() == keyName.ToUpper())
                 {
-                    _exit = true;
-                    return _exit;
+                    isExist = true;
+                    return isExist;
                 }
             }
-            return _exit;
+            return isExist;
         }
 
         /// <summary> 
@@ -62,7 +62,7 @@ namespace Torvoza.KingShop.BLL
             {
                 string temp = (string)k.GetValue(keyName, "0");
                 registry.Close(); //不管是 ReadOnly 还是 ReadWrite 皆可使用 
-                return temp.ToString();
+                return temp;
             }
             catch
             {
@@ -95,15 +95,15 @@ namespace Torvoza.KingShop.BLL
         public static void DeleteKey(string keyName)
         {
             RegistryKey registry = Registry.LocalMachine;
-            string[] subkeyNames;
+            string[] valueNames;
             try
             {
-                RegistryKey currentUser = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
-                subkeyNames = currentUser.GetValueNames();
-                foreach (string _keyName in subkeyNames)
+                RegistryKey runKey = registry.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);
+                valueNames = runKey.GetValueNames();
+                foreach (string valueName in valueNames)
                 {
-                    if (_keyName.ToUpper() == keyName.ToUpper())
-                        currentUser.DeleteValue(_keyName, false);
+                    if (valueName.ToUpper() == keyName.ToUpper())
+                        runKey.DeleteValue(valueName, false);
                 }
             }
             catch

@@ -17,7 +17,7 @@ namespace Torvoza.KingShop.BLL
 
             for (int i = NoChar.Length - 1; i >= 0; i--)
             {
-                if (NoChar[i] >= 48 && NoChar[i] <= 57)
+                if (NoChar[i] >= '0' && NoChar[i] <= '9')
                 {
                     endNo = NoChar[i].ToString() + endNo;
                     intNoLength = intNoLength + 1;
